@@ -87,7 +87,7 @@ public float brakeForce;
         {
             AceEvents.PlayLoopSound(Sounds.LoopBooster,null);
             incoming.gameObject.SetActive(false);
-            hasNitrous = true;
+            AceEvents.hasNitrous = true;
 
         }
         if (incoming.name.Contains("Magnet"))
@@ -114,7 +114,7 @@ public float brakeForce;
         VerticalAxis = UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetAxis("Vertical");
 
         // Space starts nitro only after a nitro pickup, and releasing Space stops it.
-        if (hasNitrous)
+        if (AceEvents.hasNitrous)
         {
             if (Input.GetKeyDown(KeyCode.Space))
             {
@@ -248,7 +248,7 @@ public float brakeForce;
             case PlayerStates.Dead:
                 AceEvents.StopLoopSound("CarIdle",null);
                 AceEvents.PlayLoopSound("FireLoop",null);
-                hasNitrous = false;
+                AceEvents.hasNitrous = false;
                 AceEvents.OnGameEnd(null,null);
                 currentState = PlayerStates.None;
                 // Only stiffness is set. The curve's slip and value fields keep their zero

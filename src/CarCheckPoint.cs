@@ -24,6 +24,17 @@ public class CarCheckPoint : MonoBehaviour
         // The first respawn target, so the scene needs an object named "SpawnPoint".
         currentCheckPoint = GameObject.Find("SpawnPoint").GetComponent<Transform>();
         startDrag = rigidBody.drag;
+        AceEvents.OnPlayerRespawn += OnPlayerRespawn;
+    }
+
+    void OnDisable()
+    {
+        AceEvents.OnPlayerRespawn -= OnPlayerRespawn;
+    }
+
+    void OnPlayerRespawn(object obj, System.EventArgs args)
+    {
+        ResetCarToCheckPoint();
     }
 
     void Update()

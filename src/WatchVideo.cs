@@ -43,8 +43,7 @@ public class WatchVideo : MonoBehaviour
         gameEnd.SetActive(false);
         gameObject.SetActive(false);
         HUD.SetActive(true);
-        // This call is not null-checked, so it throws if nothing has subscribed to
-        // OnPlayerRespawn.
+        // CarCheckPoint answers OnPlayerRespawn by putting the car back at its checkpoint.
         AceEvents.OnPlayerRespawn.Invoke(null, null);
     }
     public void ShowVideo()

@@ -12,9 +12,10 @@ public class dailyBonus : MonoBehaviour {
 
     // Use this for initialization
     void Start () {
-        if (PlayerPrefs.GetInt("AlreadyGivenDayCount") >= 3)
+        if (PlayerPrefs.GetInt("AlreadyGivenDayCount") > 3)
         {
             gotToMainMenu();
+            return;
         }
         // The day-of-year key is set only after a payout, so a non-empty value means today was
         // already rewarded.
@@ -26,8 +27,7 @@ public class dailyBonus : MonoBehaviour {
         {
             i.SetActive(true);
         }
-        // Only the lock for the next unrewarded day is hidden. A stored count of 4 or more is past
-        // the end of a four-element array.
+        // Only the lock for the next unrewarded day is hidden.
         dayLocks[PlayerPrefs.GetInt("AlreadyGivenDayCount")].SetActive(false);
     }
 

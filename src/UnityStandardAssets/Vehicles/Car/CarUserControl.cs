@@ -93,7 +93,7 @@ namespace UnityStandardAssets.Vehicles.Car
         {
             if (incoming.name.Contains("Coin"))
             {
-                AceEvents.PlaySingleShotClip("CoinPickup");
+                AceEvents.PlaySingleShotClip("CoinPickup", null);
                 var obj = Instantiate(CoinEffect, incoming.transform.position, Quaternion.identity) as GameObject;
                 Destroy(obj, 2f);
                 TempCoinCounter++;
@@ -279,7 +279,7 @@ namespace UnityStandardAssets.Vehicles.Car
 	
 
         /// <summary>
-        /// While touching something and not grounded on wheel 0 the method returns; otherwise a
+        /// While touching something with any wheel off the ground the method returns; otherwise a
         /// mass-independent push of 30 times the throttle is added along forward.
         /// </summary>
         void OnCollisionStay(Collision incoming)
@@ -290,7 +290,7 @@ namespace UnityStandardAssets.Vehicles.Car
              bool groundedAtLeastOnce = false;
                     for (int i = 0;i<4;i++)
                     {
-                        if( !m_Car.m_WheelColliders[0].isGrounded)
+                        if( !m_Car.m_WheelColliders[i].isGrounded)
                         {
                             groundedAtLeastOnce = true;
                             return;
