@@ -112,6 +112,7 @@ public class ClassicCarTests : GameTest
         Touch("Nitrous");
         Play("key Space", "wait 2", "release Space", "wait 1");
         Assert.Equal(800, Classic.NitrousAmount, 0);
+        Assert.Equal(5, Classic.transform.position.x, 1);
         Assert.False(Classic.fire.isPlaying);
         Play("key Space", "wait 8.1");
         Assert.True(Classic.NitrousAmount <= 0);
