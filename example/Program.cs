@@ -25,7 +25,10 @@ public static class Program
     {
         string line;
         while ((line = Console.ReadLine()) != null)
-            Run(line);
+        {
+            try { Run(line); }
+            catch (Exception e) { Console.WriteLine("cannot run '" + line + "': " + e.Message); }
+        }
     }
 
     public static void Run(string line)
