@@ -78,14 +78,10 @@ public static class Program
         bool b;
         object value = int.TryParse(text, out i) ? i : float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out f) ? f : bool.TryParse(text, out b) ? b : (object)text;
         FieldInfo field = typeof(AceEvents).GetField(name);
-        EventHandler handler = field.GetValue(null) as EventHandler;
-        if (field.FieldType == typeof(EventHandler))
-        {
-            if (handler != null)
-                handler(value, null);
-        }
-        else
+        if (field.FieldType != typeof(EventHandler))
             field.SetValue(null, value);
+        else if (field.GetValue(null) != null)
+            ((EventHandler)field.GetValue(null))(value, null);
     }
 
     static T[] All<T>()

@@ -81,14 +81,12 @@ public static class Scenes
         for (int i = 0; i < 4; i++)
             controller.m_WheelColliders[i] = Obj("Wheel" + i, car, true, car.transform.position + car.transform.rotation * new Vector3(i % 2 == 0 ? -0.8f : 0.8f, -0.3f, i < 2 ? 1.2f : -1.2f)).AddComponent<WheelCollider>();
         CarUserControl user = car.AddComponent<CarUserControl>();
-        user.CoinEffect = Engine.Prefab("CoinEffect");
-        user.CoinEffect.AddComponent<ParticleSystem>();
+        user.CoinEffect = Effect("CoinEffect");
         car.AddComponent<CarCheckPoint>();
         car.AddComponent<TricksController>();
         GameObject roof = Obj("Roof", car, true, new Vector3(0, 1.3f, 0));
         roof.AddComponent<Collider>();
-        roof.AddComponent<CollisionHandler>().explosionPrefab = Engine.Prefab("Explosion");
-        roof.GetComponent<CollisionHandler>().explosionPrefab.AddComponent<ParticleSystem>();
+        roof.AddComponent<CollisionHandler>().explosionPrefab = Effect("Explosion");
 
         Obj("SpawnPoint", null, true, new Vector3(0, 0.5f, 0));
         for (int i = 1; i <= 3; i++)
@@ -123,6 +121,14 @@ public static class Scenes
         bonus.mainMenu.AddComponent<setFirstSelectedObject>().objectToSelect = Engine.Find("Desert1");
         bonus.mainMenu.AddComponent<onEnableAd>();
         Add<takeScreenShot>("Debug").gameObject.AddComponent<soundTest>();
+    }
+
+    // A particle effect prefab, kept out of the scene until it is instantiated.
+    static GameObject Effect(string name)
+    {
+        GameObject prefab = Engine.Prefab(name);
+        prefab.AddComponent<ParticleSystem>();
+        return prefab;
     }
 
     public static GameObject Obj(string name, GameObject parent = null, bool active = true, Vector3 position = default(Vector3))
