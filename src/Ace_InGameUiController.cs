@@ -318,7 +318,7 @@ public class Ace_InGameUiController : MonoBehaviour {
     {
         //invoke claps
 
-        if (GameFailMenu.activeSelf == true)
+        if (GameFailMenu.activeSelf == true || IsInvoking("ShowGamend"))
             return;
         AceEvents.PlaySingleShotClip.Invoke("Claps", null);
         StartCoroutine(AceHelper.waitThenCallback(3f, () => {  AceEvents.PlayLoopSound.Invoke("GameWin", null); }));
@@ -326,10 +326,10 @@ public class Ace_InGameUiController : MonoBehaviour {
         //disable hud
         HudMenu.SetActive(false);
         
+        canShowRewardAd = false;
         //checking if next video is available
         if (AceEvents.CheckIfVideoAvailable != null)
             AceEvents.CheckIfVideoAvailable.Invoke(null, null);
-        canShowRewardAd = false;
         if (canShowRewardAd == true)
         {
             watchvedio.SetActive(true);

@@ -120,7 +120,7 @@ public float brakeForce;
             {
                 isNitrousOn = true;
             }
-            if (Input.GetKeyUp(KeyCode.Space))
+            if (!Input.GetKey(KeyCode.Space))
             {
                 isNitrousOn = false;
             }
@@ -155,6 +155,7 @@ public float brakeForce;
                 {
                      AceEvents.PlayLoopSound("CarIdle",null);
                      AceEvents.StopLoopSound("CarRun", null);
+                     AceEvents.StopLoopSound("CarRunOnMetal", null);
                 }
                 if (isNitrousOn && NitrousAmount > 0)
                 {
@@ -168,8 +169,6 @@ public float brakeForce;
                     rigidBody.MovePosition(thisTransfrom.position + (thisTransfrom.forward * NitrousSpeed));
                     for (int i = 0; i < 4; i++)
                     {
-                        // The loop below then sets motorTorque to maxTorque * VerticalAxis, which
-                        // equals maxTorque while nitro forces full throttle.
                         wheelColliders[i].motorTorque = maxTorque * 3;
                     }
                 }
@@ -181,7 +180,9 @@ public float brakeForce;
                 }
                 for (int i = 0; i < 4; i++)
                 {
-                    wheelColliders[i].motorTorque = maxTorque * VerticalAxis;
+                    if (boostervalue == 1)
+                        wheelColliders[i].motorTorque = maxTorque * VerticalAxis;
+                    wheelColliders[i].brakeTorque = 0;
                     // Each wheel overwrites IdleCar, so it ends up reflecting wheel index 3 alone.
                     if (wheelColliders[i].rpm <= 10)
                     {

@@ -55,7 +55,7 @@ public class CarCheckPoint : MonoBehaviour
             // momentum.
             rigidBody.velocity = Vector3.zero;
             rigidBody.angularVelocity = Vector3.zero;
-            rigidBody.drag = 0;
+            rigidBody.drag = startDrag;
             rigidBody.mass = 500;
             Time.timeScale = 1;
             transform.position = currentCheckPoint.position;

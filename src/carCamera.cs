@@ -41,7 +41,7 @@ public class carCamera : MonoBehaviour
 		// Damp the rotation around the y-axis
 		currentRotationAngle = Mathf.LerpAngle (currentRotationAngle, wantedRotationAngle, rotationDamping * Time.deltaTime);
 		// Yaw is limited to between -45 and 45 degrees.
-		currentRotationAngle = Mathf.Clamp(currentRotationAngle, -45f, 45f);
+		currentRotationAngle = Mathf.Clamp(Mathf.DeltaAngle(0, currentRotationAngle), -45f, 45f);
 		
 		// Damp the height
 		currentHeight = Mathf.Lerp (currentHeight, wantedHeight, heightDamping * Time.deltaTime);
@@ -59,8 +59,7 @@ public class carCamera : MonoBehaviour
 		// Set the height of the camera
 		
 		Vector3 wantedPos = new Vector3(transform.position.x, currentHeight, transform.position.z);
-        // A second lerp at 2 * deltaTime smooths the height change further.
-        thisTransform.position = Vector3.Lerp(thisTransform.position, wantedPos, 2 * Time.deltaTime);
+        thisTransform.position = wantedPos;
 
         // Always look at the target
         thisTransform.LookAt (target);

@@ -61,6 +61,10 @@ public class ClassicCarTests : GameTest
         Play("axis Vertical 1", "wait 0.02");
         AceEvents.CarOnMetal = false;
         Assert.True(Looping("CarRunOnMetal"));
+        Play("key S", "wait 0.02");
+        Assert.Equal(20000, Classic.wheelColliders[0].brakeTorque);
+        Play("release S", "wait 0.02");
+        Assert.Equal(0, Classic.wheelColliders[0].brakeTorque);
 
         int checkPoints = Car.checkPointCount;
         Touch("Magnet");
@@ -77,7 +81,7 @@ public class ClassicCarTests : GameTest
         Assert.True(Looping(Sounds.LoopBooster));
         Play("axis Vertical 0", "key Space", "wait 1");
         Assert.Equal(900, Classic.NitrousAmount, 0);
-        Assert.All(Classic.wheelColliders, w => Assert.Equal(1000, w.motorTorque));
+        Assert.All(Classic.wheelColliders, w => Assert.Equal(3000, w.motorTorque));
         Assert.True(Classic.fire.isPlaying);
         Assert.Equal(0.9f, Get<UnityEngine.UI.Image>("NitrousFill").fillAmount, 2);
         Assert.True(Obj("NitrousButton").activeSelf);
@@ -92,16 +96,19 @@ public class ClassicCarTests : GameTest
     }
 
     [Fact]
-    public void J12_ACrashPlaysFireEndsTheLevelAndSoftensTheGrip()
+    public void J12_ACrashPlaysFireShowsOnlyTheFailMenuAndSoftensTheGrip()
     {
-        LoadLevelWith(() => BuildClassicCar());
+        LoadLevelWith(() => Scenes.Add<CollisionHandler>("ClassicRoof", BuildClassicCar().gameObject).explosionPrefab = Engine.Prefab("ClassicExplosion"));
         Play("wait 0.1", "event OnGameStart", "wait 0.1");
-        Classic.SendMessage("ChangeToDeadState");
+        Obj("ClassicRoof").SendMessage("OnCollisionEnter", new Collision());
         Play("wait 0.02");
         Assert.True(Looping("FireLoop"));
-        Assert.True(Shown("GameEndMenu"));
         Assert.All(Classic.wheelColliders, w => Assert.Equal(0.5f, w.forwardFriction.stiffness));
         Assert.Equal(PlayerStates.None, Classic.currentState);
+        Play("wait 0.5");
+        Assert.True(Shown("GameFailMenu"));
+        Assert.False(Shown("GameEndMenu"));
+        Assert.DoesNotContain("Claps", AudioSource.oneShots);
     }
 
     [Fact]
@@ -177,8 +184,11 @@ public class ClassicCarTests : GameTest
         Vector3 behind = target.position - Quaternion.Euler(0, 45, 0) * Vector3.forward * 10;
         Assert.Equal(behind.x, cam.position.x, 1);
         Assert.Equal(behind.z, cam.position.z, 1);
-        Assert.True(cam.position.y > target.position.y);
+        Assert.Equal(target.position.y + 5, cam.position.y, 1);
         Assert.Equal((target.position - cam.position).normalized, cam.forward);
+        target.eulerAngles = new Vector3(0, 350, 0);
+        Play("wait 5");
+        Assert.Equal(350, cam.eulerAngles.y, 1);
     }
 
     [Fact]

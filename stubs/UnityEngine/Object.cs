@@ -151,6 +151,7 @@ namespace UnityEngine
     {
         public void StartCoroutine(IEnumerator routine) { Engine.Step(this, routine); }
         public void Invoke(string methodName, float time) { Engine.timers.Add(new Engine.Timer { target = this, method = methodName, at = Engine.clock + time }); }
+        public bool IsInvoking(string methodName) { return Engine.timers.Exists(t => t.target == this && t.method == methodName); }
     }
 
     public class Transform : Component
