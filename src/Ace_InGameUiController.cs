@@ -175,9 +175,10 @@ public class Ace_InGameUiController : MonoBehaviour {
     void OnPlayerShieldPickup(object obj, System.EventArgs args)
     {
         shieldTime = (int)obj;
-        // Each pickup stores start and end times for the fill gauge in Update. It also starts its
-        // own coroutine that hides the icon after the same number of seconds.
-        StartCoroutine(AceHelper.waitThenCallback(shieldTime, () =>
+        // Each pickup stores start and end times for the fill gauge in Update. It also stops the
+        // last pickup's coroutine and starts its own, which hides the icon after the same number of seconds.
+        if (shieldHide != null) StopCoroutine(shieldHide);
+        shieldHide = StartCoroutine(AceHelper.waitThenCallback(shieldTime, () =>
         {
             ShieldTimerObj.SetActive(false);
         }));
@@ -189,7 +190,8 @@ public class Ace_InGameUiController : MonoBehaviour {
     void OnPlayerMagnetPickup(object obj, System.EventArgs args)
     {
         magnetTime = (int)obj;
-        StartCoroutine(AceHelper.waitThenCallback(magnetTime, () =>
+        if (magnetHide != null) StopCoroutine(magnetHide);
+        magnetHide = StartCoroutine(AceHelper.waitThenCallback(magnetTime, () =>
         {
             MagnetTimerObj.SetActive(false);
         }));
@@ -202,7 +204,8 @@ public class Ace_InGameUiController : MonoBehaviour {
     void OnPlayerTimerPickup(object obj, System.EventArgs args)
     {
         timerTime = (int)obj;
-        StartCoroutine(AceHelper.waitThenCallback(timerTime, () =>
+        if (timerHide != null) StopCoroutine(timerHide);
+        timerHide = StartCoroutine(AceHelper.waitThenCallback(timerTime, () =>
         {
             TimerObj.SetActive(false);
         }));
@@ -239,6 +242,7 @@ public class Ace_InGameUiController : MonoBehaviour {
     float shieldTime, shieldStartTime, ShieldEndTime;
     float magnetTime, magnetStartTime, magnetEndTime;
     float timerTime, timerStartTime, timerEndTime;
+    Coroutine shieldHide, magnetHide, timerHide;
     #endregion
 
     #endregion

@@ -1,5 +1,5 @@
-// Stand-in for Unity (not the engine): Object, GameObject, Component, Behaviour, MonoBehaviour and
-// Transform, only the members the game's scripts call, behaving as Unity's do for those calls.
+// Stand-in for Unity (not the engine): Object, GameObject, Component, Behaviour, MonoBehaviour,
+// Coroutine and Transform, only the members the game's scripts call, behaving as Unity's do for those calls.
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -149,10 +149,13 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        public void StartCoroutine(IEnumerator routine) { Engine.Step(this, routine); }
+        public Coroutine StartCoroutine(IEnumerator routine) { Engine.Step(this, routine); return new Coroutine { body = routine }; }
+        public void StopCoroutine(Coroutine routine) { Engine.Stop(routine.body); }
         public void Invoke(string methodName, float time) { Engine.timers.Add(new Engine.Timer { target = this, method = methodName, at = Engine.clock + time }); }
         public bool IsInvoking(string methodName) { return Engine.timers.Exists(t => t.target == this && t.method == methodName); }
     }
+
+    public sealed class Coroutine { internal IEnumerator body; }
 
     public class Transform : Component
     {
