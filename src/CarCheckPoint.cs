@@ -88,7 +88,7 @@ public class CarCheckPoint : MonoBehaviour
         {
             // The respawn point is the trigger's first child, so every checkpoint object needs
             // one.
-            currentCheckPoint = incoming.transform.GetChild(0).transform;
+            currentCheckPoint = incoming.transform.GetChild(0);
             checkPointCount++;
         }
     }

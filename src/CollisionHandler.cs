@@ -13,7 +13,7 @@ public class CollisionHandler : MonoBehaviour
     {
         if (expObj != null)
             return;
-        expObj = Instantiate(explosionPrefab, transform.position, transform.rotation) as GameObject;
+        expObj = Instantiate(explosionPrefab, transform.position, transform.rotation);
         SendMessageUpwards("ChangeToDeadState");
         AceEvents.AceActionCall("crashCar", null);
     }

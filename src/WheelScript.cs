@@ -15,9 +15,9 @@ public class WheelScript : MonoBehaviour {
 	void Update ()
     {
         // Mesh order must match MainWheels: entries 0 and 1 are front, 2 and 3 are rear.
-        WheelsFront[0].transform.rotation = MainWheels[0].transform.rotation;
-        WheelsFront[1].transform.rotation = MainWheels[1].transform.rotation;
-        WheelsRear[0].transform.rotation = MainWheels[2].transform.rotation;
-        WheelsRear[1].transform.rotation = MainWheels[3].transform.rotation;
+        WheelsFront[0].rotation = MainWheels[0].rotation;
+        WheelsFront[1].rotation = MainWheels[1].rotation;
+        WheelsRear[0].rotation = MainWheels[2].rotation;
+        WheelsRear[1].rotation = MainWheels[3].rotation;
 	}
 }

@@ -20,13 +20,13 @@ namespace UnityEngine
         public override int GetHashCode() { return base.GetHashCode(); }
         internal Object Copy() { return (Object)MemberwiseClone(); }
 
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            GameObject clone = ((GameObject)original).Clone(null);
+            GameObject clone = (original as GameObject).Clone(null);
             clone.transform.position = position;
             clone.transform.rotation = rotation;
             foreach (GameObject g in clone.Subtree()) Engine.Refresh(g);
-            return clone;
+            return clone as T;
         }
 
         public static void Destroy(Object obj, float t = 0)

@@ -94,7 +94,7 @@ namespace UnityStandardAssets.Vehicles.Car
             if (incoming.name.Contains("Coin"))
             {
                 AceEvents.PlaySingleShotClip("CoinPickup", null);
-                var obj = Instantiate(CoinEffect, incoming.transform.position, Quaternion.identity) as GameObject;
+                var obj = Instantiate(CoinEffect, incoming.transform.position, Quaternion.identity);
                 Destroy(obj, 2f);
                 TempCoinCounter++;
                 incoming.gameObject.SetActive(false);
