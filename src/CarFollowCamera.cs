@@ -68,8 +68,6 @@ public class CarFollowCamera : MonoBehaviour {
 		} else {
 			OffsetDistance.y = Mathf.Lerp (OffsetDistance.y, 1.96f, Time.deltaTime);
 		}
-		float value = 45;
-		float wantedRotationAngle = transform.eulerAngles.y;
 
 
 		thisTransform.rotation = Quaternion.Slerp (thisTransform.rotation,

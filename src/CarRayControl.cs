@@ -51,8 +51,6 @@ public class CarRayControl : MonoBehaviour {
             BackInAir = true;
             if (Playeranimator == null) return;
 
-            if (Playeranimator == null) return;
-
             Playeranimator.SetBool("doorState", true);
             lastOpenTime = Time.timeSinceLevelLoad;
         }

@@ -68,28 +68,16 @@ public class dailyBonus : MonoBehaviour {
         switch (buttonname)
         {
             case "day1":
-                if(true)
-                {
-                    CheckPlayerDaysPlayed();
-                }
+                CheckPlayerDaysPlayed();
                 break;
             case "day2":
-                if (true)
-                {
-                    CheckPlayerDaysPlayed();
-                }
+                CheckPlayerDaysPlayed();
                 break;
             case "day3":
-                if (true)
-                {
-                    CheckPlayerDaysPlayed();
-                }
+                CheckPlayerDaysPlayed();
                 break;
             case "day4":
-                if (true)
-                {
-                    CheckPlayerDaysPlayed();
-                }
+                CheckPlayerDaysPlayed();
                 break;
 
         }
