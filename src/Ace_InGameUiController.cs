@@ -25,7 +25,7 @@ public class Ace_InGameUiController : MonoBehaviour {
 	int Score;
 	float Distance,Health;
     public static bool canShowRewardAd;
-    float scoreIncrment=1,coinsIncrment=1,distanceIncrment=1;
+    float scoreIncrement=1,coinsIncrement=1,distanceIncrement=1;
     public GameObject ShieldTimerObj, MagnetTimerObj, TimerObj;
     public Image ShieldFill, MagnetFill, TimerFill,NitrousFill;
     public GameObject Nitrous,CarCheckPointbutton;
@@ -257,11 +257,11 @@ public class Ace_InGameUiController : MonoBehaviour {
         {
             Nitrous.SetActive(false);
         }
-        //score icrement
+        //score increment
         if (tempScore < IngameScoreCount)
         {
-            scoreIncrment += Time.deltaTime * 10;
-            tempScore = Mathf.Lerp(tempScore, IngameScoreCount, CurveIncrement.Evaluate(scoreIncrment));
+            scoreIncrement += Time.deltaTime * 10;
+            tempScore = Mathf.Lerp(tempScore, IngameScoreCount, CurveIncrement.Evaluate(scoreIncrement));
             if (ScoreText != null)
                 ScoreText.text = string.Empty + Mathf.RoundToInt(tempScore);
         }
@@ -269,29 +269,29 @@ public class Ace_InGameUiController : MonoBehaviour {
         // The step is reset every frame, so the curve is sampled at about deltaTime*10 each time,
         // around 0.16 at 60 fps. The counter therefore closes part of the gap each frame and never
         // jumps straight to the target.
-        scoreIncrment = 0;
+        scoreIncrement = 0;
 
-        //coinsIncrment
+        //coinsIncrement
         if (tempcoincount < Coins)
         {
-            coinsIncrment += Time.deltaTime * 10;
-            tempcoincount = Mathf.Lerp(tempcoincount, Coins, CurveIncrement.Evaluate(coinsIncrment));
+            coinsIncrement += Time.deltaTime * 10;
+            tempcoincount = Mathf.Lerp(tempcoincount, Coins, CurveIncrement.Evaluate(coinsIncrement));
             if (CoinsText != null)
                 CoinsText.text = string.Empty + Mathf.RoundToInt(tempcoincount);
         }
        
-        coinsIncrment = 0;
-        //distanceIncrment
+        coinsIncrement = 0;
+        //distanceIncrement
        
         if (tempdistanceCount < Distance)
         {
-            distanceIncrment += Time.deltaTime * 10;
-            tempdistanceCount = Mathf.Lerp(tempdistanceCount, Distance, CurveIncrement.Evaluate(distanceIncrment));
+            distanceIncrement += Time.deltaTime * 10;
+            tempdistanceCount = Mathf.Lerp(tempdistanceCount, Distance, CurveIncrement.Evaluate(distanceIncrement));
             if (distanceText != null)
                 distanceText.text = string.Empty + Mathf.RoundToInt(tempdistanceCount) + "m";
         }
      
-        distanceIncrment = 0;
+        distanceIncrement = 0;
         //shield
         if(ShieldEndTime> Time.time)
         {

@@ -13,7 +13,7 @@ public float brakeForce;
     public ParticleSystem fire;
     [HideInInspector]
     public Rigidbody rigidBody;
-    Transform thisTransfrom;
+    Transform thisTransform;
     public float steer,VerticalAxis,maxTorque = 1000;
     int boostervalue;
     public WheelCollider[] wheelColliders = new WheelCollider[4];
@@ -50,7 +50,7 @@ public float brakeForce;
         // Uses the child's localPosition, so centerOfMass must be a direct child of the car for
         // the offset to land in the right place.
         rigidBody.centerOfMass = centerOfMass.localPosition;
-        thisTransfrom = GetComponent<Transform>();
+        thisTransform = GetComponent<Transform>();
         startingDragValue = rigidBody.drag;
 	}
     void OnEnable()
@@ -166,7 +166,7 @@ public float brakeForce;
                     // At a NitrousDecrement of 100 per second, a full 1000 lasts 10 s.
                     NitrousAmount -= Time.deltaTime * NitrousDecrement;
                     fire.Play();
-                    rigidBody.MovePosition(thisTransfrom.position + (thisTransfrom.forward * NitrousSpeed));
+                    rigidBody.MovePosition(thisTransform.position + (thisTransform.forward * NitrousSpeed));
                     for (int i = 0; i < 4; i++)
                     {
                         wheelColliders[i].motorTorque = maxTorque * 3;

@@ -69,8 +69,8 @@ public class CarCheckPoint : MonoBehaviour
             carusercontrolScript.enabled = true;
             carusercontrolScript.currentState = PlayerStates.Alive;
             AceEvents.OnCheckPointReset(null, null);
-            var allBarels = FindObjectsOfType<BarrelController>();
-            foreach (var item in allBarels)
+            var allBarrels = FindObjectsOfType<BarrelController>();
+            foreach (var item in allBarrels)
             {
                 item.OnCheckPointReset();
             }

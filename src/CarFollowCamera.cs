@@ -14,7 +14,7 @@ public class CarFollowCamera : MonoBehaviour {
 
 
 	Transform thisTransform;
-	float currentRoation;                       // To get current Rotation
+	float currentRotation;                      // To get current Rotation
 	public Vector3 camRotation;                 // Target Rotation, Camera would shift to
 	CarUserControl carUserScript;
 	float rotationDamping;

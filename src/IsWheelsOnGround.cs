@@ -7,7 +7,7 @@ public class IsWheelsOnGround : MonoBehaviour {
     float timeTicks;
     public Transform StartPoin;
     public GameObject Skidmarks;
-    bool isstartpointonce;
+    bool resetToStartPoint;
 	// Use this for initialization
 	void Start () 
     {
@@ -37,14 +37,14 @@ public class IsWheelsOnGround : MonoBehaviour {
         if (timeTicks >100f)
         {
            
-            isstartpointonce = true;
+            resetToStartPoint = true;
         }
-        if (isstartpointonce)
+        if (resetToStartPoint)
         {
             transform.parent.position = StartPoin.position;
             // The start point's local rotation is applied as a world rotation.
             transform.parent.rotation = StartPoin.localRotation;
-            isstartpointonce = false;
+            resetToStartPoint = false;
         }
         
     }

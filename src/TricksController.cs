@@ -49,8 +49,8 @@ public class TricksController : MonoBehaviour {
         float cross = Cross(_XRotation, xNewRotation);
         _XRotation = xNewRotation;
 
-        // Totals only while turning one way; any reversal clears it. Sing counts zero as positive.
-        if (Sing (cross) == Sing (_XChange) || _XChange == 0) {
+        // Totals only while turning one way; any reversal clears it. Sign counts zero as positive.
+        if (Sign (cross) == Sign (_XChange) || _XChange == 0) {
             // For unit vectors the cross product is the sine of the step angle, so this is exact
             // only for steps under 90 degrees.
             float angle = Mathf.Asin (cross) * Mathf.Rad2Deg;
@@ -98,7 +98,7 @@ public class TricksController : MonoBehaviour {
     }
 
     // Signum function
-    bool Sing (float a) {
+    bool Sign (float a) {
         return a >= 0;
     }
 }

@@ -23,9 +23,9 @@ public class dailyBonus : MonoBehaviour {
         {
             gotToMainMenu();
         }
-        foreach (GameObject i in dayLocks)
+        foreach (GameObject dayLock in dayLocks)
         {
-            i.SetActive(true);
+            dayLock.SetActive(true);
         }
         // Only the lock for the next unrewarded day is hidden.
         dayLocks[PlayerPrefs.GetInt("AlreadyGivenDayCount")].SetActive(false);

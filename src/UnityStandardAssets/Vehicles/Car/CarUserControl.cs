@@ -287,17 +287,17 @@ namespace UnityStandardAssets.Vehicles.Car
             if (currentState != PlayerStates.Alive )
                 return;
             
-             bool groundedAtLeastOnce = false;
+             bool wheelInAir = false;
                     for (int i = 0;i<4;i++)
                     {
                         if( !m_Car.m_WheelColliders[i].isGrounded)
                         {
-                            groundedAtLeastOnce = true;
+                            wheelInAir = true;
                             return;
                         }
                     }
 
-            if (!groundedAtLeastOnce && Vertical != 0)
+            if (!wheelInAir && Vertical != 0)
             {
                 CarRigidbody.AddForce((transform.forward * 30 * Vertical),ForceMode.Acceleration);
             }
