@@ -12,7 +12,7 @@ using UnityStandardAssets.Vehicles.Car;
 
 /// <summary>
 /// The host's part, as the engine's player would do it: loads the scenes of Scenes and plays them
-/// from typed commands, one a line. What a job does, the game's scripts do.
+/// from typed commands, one a line. What a command sets off, the game's scripts do.
 /// </summary>
 public static class Program
 {

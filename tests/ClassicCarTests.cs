@@ -40,7 +40,7 @@ public class ClassicCarTests : GameTest
     }
 
     [Fact]
-    public void J12_TheAxesDriveTheWheelsAndPickupsCountUntilTheFinish()
+    public void TheAxesDriveTheWheelsAndPickupsCountUntilTheFinish()
     {
         LoadLevelWith(() => BuildClassicCar());
         Play("wait 2");
@@ -96,7 +96,7 @@ public class ClassicCarTests : GameTest
     }
 
     [Fact]
-    public void J12_ACrashPlaysFireShowsOnlyTheFailMenuAndSoftensTheGrip()
+    public void ACrashPlaysFireShowsOnlyTheFailMenuAndSoftensTheGrip()
     {
         LoadLevelWith(() => Scenes.Add<CollisionHandler>("ClassicRoof", BuildClassicCar().gameObject).explosionPrefab = Engine.Prefab("ClassicExplosion"));
         Play("wait 0.1", "event OnGameStart", "wait 0.1");
@@ -129,7 +129,7 @@ public class ClassicCarTests : GameTest
     }
 
     [Fact]
-    public void J13_RaysTellTheCarIsAirborneAndTheAxisTurnsItAboutItsEnds()
+    public void RaysTellTheCarIsAirborneAndTheAxisTurnsItAboutItsEnds()
     {
         LoadLevelWith(() =>
         {
@@ -163,7 +163,7 @@ public class ClassicCarTests : GameTest
     }
 
     [Fact]
-    public void J14_StartingTheChaseCameraStartsTheGameAndItKeepsBehindItsTarget()
+    public void StartingTheChaseCameraStartsTheGameAndItKeepsBehindItsTarget()
     {
         LoadLevelWith(() =>
         {
@@ -192,7 +192,7 @@ public class ClassicCarTests : GameTest
     }
 
     [Fact]
-    public void J15_SkidmarksHideInTheAirAndALongFlightPutsTheCarBackAtTheStart()
+    public void SkidmarksHideInTheAirAndALongFlightPutsTheCarBackAtTheStart()
     {
         LoadLevelWith(() =>
         {
@@ -216,7 +216,7 @@ public class ClassicCarTests : GameTest
     }
 
     [Fact]
-    public void J16_ADetachedSkidMarkFadesAndGoesAndWheelMeshesFollowTheirWheels()
+    public void ADetachedSkidMarkFadesAndGoesAndWheelMeshesFollowTheirWheels()
     {
         LoadLevelWith(() =>
         {

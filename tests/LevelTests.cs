@@ -12,7 +12,7 @@ public class LevelTests : GameTest
     static bool Blurred { get { return Get<BlurOptimized>("Main Camera").enabled; } }
 
     [Fact]
-    public void J1_StartingALevelHidesTheResumeMenuAsksForABannerPlaysMusicAndFollowsTheCar()
+    public void StartingALevelHidesTheResumeMenuAsksForABannerPlaysMusicAndFollowsTheCar()
     {
         Play("load Desert1", "wait 1");
         CarFollowCamera cam = Get<CarFollowCamera>("Main Camera");
@@ -38,7 +38,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void J2_ThrottleDrivesBrakesAgainstTravelAndTiltsOnlyInTheAir()
+    public void ThrottleDrivesBrakesAgainstTravelAndTiltsOnlyInTheAir()
     {
         Play("load Desert1", "wait 2", "ground on", "axis Vertical 1", "wait 1");
         WheelCollider wheel = Car.GetComponent<CarController>().m_WheelColliders[0];
@@ -58,7 +58,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void J3_ACoinIsTakenCountedAndAddedToTheCurrency()
+    public void ACoinIsTakenCountedAndAddedToTheCurrency()
     {
         Play("load Desert1", "wait 2", "touch Coin1", "touch Coin2");
         Assert.False(Shown("Coin1"));
@@ -71,7 +71,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void J4_ThreeHundredDegreesInTheAirIsAFlip()
+    public void ThreeHundredDegreesInTheAirIsAFlip()
     {
         Play("load Desert1", "wait 2", "ground off", "axis Horizontal 1", "wait 2.1");
         Assert.True(Get<Animator>("FlipText").GetBool("Active"));
@@ -93,7 +93,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void J5_TheRoofHittingTheGroundCrashesTheCar()
+    public void TheRoofHittingTheGroundCrashesTheCar()
     {
         Play("load Desert1", "wait 2", "ground on", "axis Vertical 1", "wait 1", "axis Vertical 0", "wait 0.02", "hit", "wait 0.02");
         CarController controller = Car.GetComponent<CarController>();
@@ -121,7 +121,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void J6_AfterACrashTheCheckPointButtonRespawnsTheCarAtTheLastCheckpoint()
+    public void AfterACrashTheCheckPointButtonRespawnsTheCarAtTheLastCheckpoint()
     {
         Play("load Desert1", "wait 2", "touch CHECKPOINT1", "ground on", "axis Vertical 1", "wait 1");
         Obj("Barrel").transform.position = new Vector3(70, 3, 0);
@@ -153,7 +153,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void J7_TheFinishEndsTheLevelAndSavesTheRun()
+    public void TheFinishEndsTheLevelAndSavesTheRun()
     {
         Play("load Desert1", "wait 2", "touch Coin1", "event AddScore 7", "event AddDistance 30", "touch Finish", "wait 0.1");
         Assert.Contains("Claps", AudioSource.oneShots);
@@ -179,7 +179,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void J8_HudEventsAnimateTextsAndShowPickupTimers()
+    public void HudEventsAnimateTextsAndShowPickupTimers()
     {
         Play("load Desert1", "wait 0.1", "event AddScore 5", "event AddDistance 12", "event UpdateNitrous 0.25", "wait 1");
         Assert.Equal("5", Get<Text>("ScoreText").text);
@@ -205,7 +205,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void J9_TheTutorialShowsForTheFirstSixRunsThenTheCountdownComesAtOnce()
+    public void TheTutorialShowsForTheFirstSixRunsThenTheCountdownComesAtOnce()
     {
         for (int run = 1; run <= 6; run++)
         {
@@ -223,7 +223,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void J10_TheWatchVideoCountdownRunsOutIntoTheLevelEndAndRestartRespawns()
+    public void TheWatchVideoCountdownRunsOutIntoTheLevelEndAndRestartRespawns()
     {
         Play("load Desert1", "wait 2", "touch CHECKPOINT1", "hit", "wait 1", "click WatchVideo SetActive True", "wait 5");
         Assert.Equal(0.2f, Get<Image>("VideoFill").fillAmount, 2);

@@ -15,7 +15,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void J17_TheDailyBonusPaysOnceADayThenTheMainMenuComesAtOnce()
+    public void TheDailyBonusPaysOnceADayThenTheMainMenuComesAtOnce()
     {
         Play("load MainMenu", "wait 0.02");
         Assert.True(Shown("DailyRewardMenu"));
@@ -62,7 +62,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void J18_ALevelButtonSavesItsLevelAndShowsLoadingAndStarsShowTheSavedCount()
+    public void ALevelButtonSavesItsLevelAndShowsLoadingAndStarsShowTheSavedCount()
     {
         PlayerPrefs.SetInt("desert1", 2);
         LoadPaidMenu();
@@ -76,7 +76,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void J19_TheSoundButtonsSwitchSoundAndTheSettingIsKept()
+    public void TheSoundButtonsSwitchSoundAndTheSettingIsKept()
     {
         LoadPaidMenu();
         Assert.True(Shown("SoundOnButton"));
@@ -95,7 +95,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void J20_AndJ11_EnablingTheMainMenuSelectsItsFirstButtonAndAsksForAnAd()
+    public void EnablingTheMainMenuSelectsItsFirstButtonAndAsksForAnAd()
     {
         Play("load MainMenu", "wait 0.02");
         Assert.DoesNotContain("ad 'MainMenu' asked", Log);
@@ -109,7 +109,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void J21_GSavesANumberedScreenshotAndHoldingSpaceAsksForTheMusic()
+    public void GSavesANumberedScreenshotAndHoldingSpaceAsksForTheMusic()
     {
         File.Delete("ScreenShot-640X1136-0.png");
         Play("load MainMenu", "key G", "wait 0.02", "release G", "wait 0.02");
